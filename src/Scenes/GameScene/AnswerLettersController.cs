@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Text;
 using Branovia.FindCommon.Common;
-using Branovia.FindCommon.Managers;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Branovia.FindCommon.Common;
 using Branovia.FindCommon.Dialogs;
 using Branovia.FindCommon.Helpers;
 using Branovia.FindCommon.Helpers.Data;

@@ -1,0 +1,7 @@
+namespace Branovia.FindCommon.Common
+{
+	public static class Constants
+	{
+		public static readonly char[] WordSplitChars = { '|' };
+	}
+}
