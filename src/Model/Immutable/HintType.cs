@@ -1,0 +1,9 @@
+namespace Branovia.FindCommon.Model.Immutable
+{
+	public enum HintType
+	{
+		RandomLetter,
+		FirstAndLast,
+		RemoveRedundant
+	}
+}

@@ -1,0 +1,9 @@
+namespace Branovia.FindCommon.Model.Immutable
+{
+	public enum QuestionResultType
+	{
+		Right,
+		Norm,
+		Wrong
+	}
+}
