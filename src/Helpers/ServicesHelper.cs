@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Branovia.FindCommon.Helpers
+{
+	public class ServicesHelper : MonoBehaviour
+	{
+	}
+}
