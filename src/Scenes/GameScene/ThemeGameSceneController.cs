@@ -1,0 +1,103 @@
+using System.Collections.Generic;
+using System.Linq;
+using Branovia.FindCommon.Dialogs;
+using Branovia.FindCommon.Helpers;
+using Branovia.FindCommon.Helpers.Data;
+using Branovia.FindCommon.Model.Immutable;
+using Branovia.FindCommon.Scenes.CommonViewItems;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Branovia.FindCommon.Scenes.GameScene {
+    public class ThemeGameSceneController : GameSceneController {
+
+        [SerializeField] private Button _shareButton;
+        [SerializeField] private CounterText _moneyCounter;
+
+        private bool _answerJudged;
+
+        protected override void Start() {
+            base.Start();
+            _shareButton.onClick.AddListener(() => {
+                GetComponent<CommonScene>().ShareScreenshot(_question);
+            });
+            Messenger.AddListener("DataUpdated", OnDataUpdated);
+            _moneyCounter.SetRealValue(MoneyHelper.GetMoney(), false);
+        }
+
+        private void OnDestroy() {
+            Messenger.RemoveListener("DataUpdated", OnDataUpdated);
+        }
+
+        private void OnDataUpdated() {
+            _moneyCounter.SetRealValue(MoneyHelper.GetMoney(), true);
+        }
+
+        protected override void OnQuestionChanged(bool newQuestion) {
+            _answerJudged = false;
+            if (newQuestion) {
+                _hintController.ResetUsages();
+                _game.OnCurrentQuestionStarted();
+            }
+        }
+
+        private void Update() {
+            // a letter lands in its slot when its flight ends, so the answer is judged once every slot holds one
+            if (_answerJudged || _answerLettersController == null
+                || _answerLettersController.Letters.Any(letter => letter.gameObject.activeSelf && letter.Letter == '\0')) {
+                return;
+            }
+
+            _answerJudged = true;
+            GameResult result = JudgeAnswer();
+            int prevMoney = MoneyHelper.GetMoney();
+            List<AnswerLetter> paidLetters = new List<AnswerLetter>();
+            if (result.Type != QuestionResultType.Wrong) {
+                paidLetters.AddRange(_answerLettersController.Letters.Where(letter => letter.gameObject.activeSelf
+                    && letter.LetterState != AnswerLetter.State.NormWrong));
+                MoneyHelper.AddMoney(paidLetters.Count);
+                _game.OnCurrentQuestionCompleted();
+                Messenger.Broadcast("DataUpdated");
+            }
+
+            DialogContainer dialogContainer = FindObjectOfType<DialogContainer>();
+            switch (result.Type) {
+                case QuestionResultType.Right:
+                    dialogContainer.OpenRightAnswerDialog(_game, prevMoney, MoneyHelper.GetMoney(), paidLetters);
+                    break;
+                case QuestionResultType.Norm:
+                    dialogContainer.OpenNormAnswerDialog(_game, prevMoney, MoneyHelper.GetMoney(), paidLetters);
+                    break;
+                default:
+                    dialogContainer.OpenWrongAnswerDialog(_game, prevMoney, prevMoney, paidLetters);
+                    break;
+            }
+        }
+
+        private GameResult JudgeAnswer() {
+            string[] inputWords = _answerLettersController.GetInputWords().ToArray();
+            string input = string.Concat(inputWords);
+            string answer = string.Concat(_localizedWords);
+            int wrongCount = input.Where((letter, i) => letter != answer[i]).Count();
+            QuestionResultType type = wrongCount == 0 ? QuestionResultType.Right
+                : wrongCount == 1 ? QuestionResultType.Norm : QuestionResultType.Wrong;
+
+            for (int i = 0; i < input.Length; i++) {
+                AnswerLetter answerLetter = _answerLettersController.Letters[i];
+                switch (type) {
+                    case QuestionResultType.Right:
+                        answerLetter.LetterState = AnswerLetter.State.Right;
+                        break;
+                    case QuestionResultType.Norm:
+                        answerLetter.LetterState = input[i] == answer[i] ? AnswerLetter.State.NormRight : AnswerLetter.State.NormWrong;
+                        break;
+                    default:
+                        answerLetter.LetterState = AnswerLetter.State.Wrong;
+                        break;
+                }
+            }
+
+            return new GameResult(_game, _question, type, inputWords);
+        }
+    }
+}
