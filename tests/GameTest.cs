@@ -109,6 +109,16 @@ namespace FindCommon.Tests
 			return QuestionsContainer.GetQuestions()[PrefHashedValContainer.GetInt("last_question").Value];
 		}
 
+		protected static string Answer(Question question)
+		{
+			return Text(question.Words).Replace("|", string.Empty);
+		}
+
+		protected static string SlotLetters()
+		{
+			return new string(Slots().Select(s => s.ReqLetter).ToArray());
+		}
+
 		protected static bool Free(RandomLetter letter)
 		{
 			return letter.GetComponentsInChildren<Text>().Any(t => t.gameObject.activeInHierarchy && t.text == letter.Letter.ToString());

@@ -45,8 +45,7 @@ namespace FindCommon.Tests
 		{
 			Start("MainMenu", 2);
 			Tap("PlayButton");
-			string answer = Text(QuestionsContainer.GetQuestions()[2].Words).Replace("|", string.Empty);
-			Assert.Equal(answer, new string(Slots().Select(s => s.ReqLetter).ToArray()));
+			Assert.Equal(Answer(QuestionsContainer.GetQuestions()[2]), SlotLetters());
 
 			Start("MainMenu", QuestionCount);
 			Tap("PlayButton");
@@ -110,7 +109,7 @@ namespace FindCommon.Tests
 			Tap("NextButton");
 			Assert.Null(Get<RightResultDialog>());
 			Assert.Equal(1, PrefHashedValContainer.GetInt("last_question").Value);
-			Assert.All(Slots(), s => Assert.Equal('\0', s.ReqLetter == ' ' ? '\0' : s.Letter));
+			Assert.Equal(Answer(CurrentQuestion()), SlotLetters());
 		}
 
 		[Fact]
@@ -169,7 +168,7 @@ namespace FindCommon.Tests
 			Assert.Matches("SkipTimer: 59:5\\d", Screen);
 
 			Tap("NextButton");
-			Assert.Equal(Text(CurrentQuestion().Words).Replace("|", string.Empty), new string(Slots().Select(s => s.ReqLetter).ToArray()));
+			Assert.Equal(Answer(CurrentQuestion()), SlotLetters());
 		}
 
 		[Fact]
@@ -191,7 +190,7 @@ namespace FindCommon.Tests
 
 			Tap("RemoveRedundantHint");
 			Tap("YesButton");
-			string answer = Text(CurrentQuestion().Words).Replace("|", string.Empty).Replace(" ", string.Empty);
+			string answer = Answer(CurrentQuestion()).Replace(" ", string.Empty);
 			Assert.Equal(answer.Length, Letters().Count(l => l.Letter != '\0' && !l.Blocked));
 			Assert.Equal(200 - 120, Money);
 
@@ -207,8 +206,9 @@ namespace FindCommon.Tests
 		public void OpenAllLettersAnswersTheQuestionAndOpenStaticIndexLettersOpensThatMany()
 		{
 			Start("GameScreenTheme");
+			Get<HintController>().TryUseHint(HintType.RandomLetter);
 			Get<HintController>().OpenStaticIndexLetters(2);
-			Assert.Equal(2, Slots().Count(s => s.Blocked));
+			Assert.Equal(3, Slots().Count(s => s.Blocked));
 
 			Get<HintController>().OpenAllLetters();
 			EngineHost.RunFor(0.5f);

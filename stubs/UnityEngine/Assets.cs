@@ -120,13 +120,11 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; private set; }
-
 		public Rect rect { get; private set; }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect, name = texture.name };
+			return new Sprite { rect = rect, name = texture.name };
 		}
 	}
 
@@ -154,7 +152,6 @@ namespace UnityEngine
 	{
 		[SerializeField] private AudioClip _clip;
 		[SerializeField] private bool _loop;
-		[SerializeField] private float _volume = 1f;
 
 		public AudioClip clip
 		{
@@ -166,12 +163,6 @@ namespace UnityEngine
 		{
 			get { return _loop; }
 			set { _loop = value; }
-		}
-
-		public float volume
-		{
-			get { return _volume; }
-			set { _volume = value; }
 		}
 
 		public bool isPlaying { get; private set; }
@@ -238,11 +229,6 @@ namespace UnityEngine
 		{
 			string value;
 			return Values.TryGetValue(key, out value) && value.StartsWith(prefix) ? value.Substring(prefix.Length) : null;
-		}
-
-		public static bool HasKey(string key)
-		{
-			return Values.ContainsKey(key);
 		}
 
 		public static int GetInt(string key, int defaultValue = 0)

@@ -65,11 +65,6 @@ namespace UnityEngine.Events
 			_listeners.Add(call);
 		}
 
-		public void RemoveListener(UnityAction call)
-		{
-			_listeners.Remove(call);
-		}
-
 		public void Invoke()
 		{
 			InvokePersistent(new object[0]);

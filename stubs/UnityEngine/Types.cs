@@ -102,26 +102,6 @@ namespace UnityEngine
 		{
 			get { return new Color(1f, 1f, 1f); }
 		}
-
-		public static bool operator ==(Color x, Color y)
-		{
-			return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
-		}
-
-		public static bool operator !=(Color x, Color y)
-		{
-			return !(x == y);
-		}
-
-		public override bool Equals(object other)
-		{
-			return other is Color && this == (Color)other;
-		}
-
-		public override int GetHashCode()
-		{
-			return r.GetHashCode() ^ g.GetHashCode() ^ b.GetHashCode() ^ a.GetHashCode();
-		}
 	}
 
 	public struct Color32

@@ -43,8 +43,7 @@ namespace Branovia.FindCommon.Scenes.GameScene {
 
         private void Update() {
             // a letter lands in its slot when its flight ends, so the answer is judged once every slot holds one
-            if (_answerJudged || _answerLettersController == null
-                || _answerLettersController.Letters.Any(letter => letter.gameObject.activeSelf && letter.Letter == '\0')) {
+            if (_answerJudged || _answerLettersController.Letters.Any(letter => letter.gameObject.activeSelf && letter.Letter == '\0')) {
                 return;
             }
 
