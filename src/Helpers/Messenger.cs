@@ -5,19 +5,19 @@ namespace Branovia.FindCommon.Helpers
 {
 	public static class Messenger
 	{
-		private static readonly Dictionary<string, Action> _handlers = new Dictionary<string, Action>();
+		private static readonly Dictionary<string, Action> Handlers = new Dictionary<string, Action>();
 
 		public static void AddListener(string eventType, Action handler)
 		{
 			Action handlers;
-			_handlers.TryGetValue(eventType, out handlers);
-			_handlers[eventType] = handlers + handler;
+			Handlers.TryGetValue(eventType, out handlers);
+			Handlers[eventType] = handlers + handler;
 		}
 
 		public static void RemoveListener(string eventType, Action handler)
 		{
 			Action handlers;
-			if (!_handlers.TryGetValue(eventType, out handlers))
+			if (!Handlers.TryGetValue(eventType, out handlers))
 			{
 				return;
 			}
@@ -25,18 +25,18 @@ namespace Branovia.FindCommon.Helpers
 			handlers -= handler;
 			if (handlers == null)
 			{
-				_handlers.Remove(eventType);
+				Handlers.Remove(eventType);
 			}
 			else
 			{
-				_handlers[eventType] = handlers;
+				Handlers[eventType] = handlers;
 			}
 		}
 
 		public static void Broadcast(string eventType)
 		{
 			Action handlers;
-			if (_handlers.TryGetValue(eventType, out handlers) && handlers != null)
+			if (Handlers.TryGetValue(eventType, out handlers) && handlers != null)
 			{
 				handlers();
 			}

@@ -12,15 +12,15 @@ namespace Branovia.FindCommon.Helpers
 		private const string DefaultValue = "0";
 
 		private static readonly List<string> SavedNames = new List<string> { "last_question", "money" };
-		private static readonly Dictionary<string, PrefHashedInt> _ints = new Dictionary<string, PrefHashedInt>();
+		private static readonly Dictionary<string, PrefHashedInt> Ints = new Dictionary<string, PrefHashedInt>();
 
 		public static PrefHashedInt GetInt(string name)
 		{
 			PrefHashedInt prefHashedInt;
-			if (!_ints.TryGetValue(name, out prefHashedInt))
+			if (!Ints.TryGetValue(name, out prefHashedInt))
 			{
 				prefHashedInt = LoadInt(name);
-				_ints[name] = prefHashedInt;
+				Ints[name] = prefHashedInt;
 			}
 
 			return prefHashedInt;

@@ -155,13 +155,11 @@ namespace UnityEngine
 
 		public AudioClip clip
 		{
-			get { return _clip; }
 			set { _clip = value; }
 		}
 
 		public bool loop
 		{
-			get { return _loop; }
 			set { _loop = value; }
 		}
 

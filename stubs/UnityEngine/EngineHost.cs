@@ -63,14 +63,14 @@ namespace UnityEngine
 				_building = false;
 			}
 
-			Scene previous = new Scene(ActiveScene);
+			Scene previous = new Scene();
 			ActiveScene = name;
 			foreach (GameObject gameObject in LiveObjects().ToList())
 			{
 				AwakeActive(gameObject);
 			}
 
-			SceneManager.RaiseActiveSceneChanged(previous, new Scene(name));
+			SceneManager.RaiseActiveSceneChanged(previous, new Scene());
 		}
 
 		internal static void RequestLoad(string name)
@@ -156,7 +156,7 @@ namespace UnityEngine
 			}
 
 			Button button = target.GetComponent<Button>();
-			if (button != null && button.interactable && button.enabled)
+			if (button != null && button.interactable)
 			{
 				Guard(() => button.onClick.Invoke());
 			}
@@ -214,7 +214,7 @@ namespace UnityEngine
 
 		private static bool Runs(MonoBehaviour behaviour)
 		{
-			return !behaviour._destroyed && behaviour.enabled && !behaviour.gameObject._pendingDestroy
+			return !behaviour._destroyed && !behaviour.gameObject._pendingDestroy
 				&& behaviour.gameObject.activeInHierarchy;
 		}
 

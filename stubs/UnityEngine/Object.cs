@@ -11,7 +11,7 @@ namespace UnityEngine
 	{
 		internal bool _destroyed;
 
-		public virtual string name { get; set; } = string.Empty;
+		public string name { get; set; } = string.Empty;
 
 		private static bool IsNull(Object obj)
 		{
@@ -26,11 +26,6 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b)
 		{
 			return !(a == b);
-		}
-
-		public static implicit operator bool(Object obj)
-		{
-			return !IsNull(obj);
 		}
 
 		public override bool Equals(object other)
@@ -83,10 +78,6 @@ namespace UnityEngine
 		internal bool _kept;
 		internal bool _pendingDestroy;
 		private readonly RectTransform _transform;
-
-		public GameObject() : this("New Game Object")
-		{
-		}
 
 		public GameObject(string name)
 		{
@@ -203,12 +194,6 @@ namespace UnityEngine
 			get { return _gameObject.transform; }
 		}
 
-		public override string name
-		{
-			get { return _gameObject.name; }
-			set { _gameObject.name = value; }
-		}
-
 		public T GetComponent<T>()
 		{
 			return _gameObject.GetComponent<T>();
@@ -232,17 +217,6 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		[SerializeField] private bool _enabled = true;
-
-		public bool enabled
-		{
-			get { return _enabled; }
-			set { _enabled = value; }
-		}
-	}
-
-	public sealed class Coroutine
-	{
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -250,10 +224,9 @@ namespace UnityEngine
 		internal bool _awoken;
 		internal bool _started;
 
-		public Coroutine StartCoroutine(IEnumerator routine)
+		public void StartCoroutine(IEnumerator routine)
 		{
 			EngineHost.StartCoroutine(this, routine);
-			return new Coroutine();
 		}
 	}
 
@@ -285,7 +258,6 @@ namespace UnityEngine
 		public Transform parent
 		{
 			get { return _parent; }
-			set { SetParent(value); }
 		}
 
 		public int childCount
@@ -341,7 +313,6 @@ namespace UnityEngine
 
 		public Vector2 sizeDelta
 		{
-			get { return _sizeDelta; }
 			set { _sizeDelta = value; }
 		}
 

@@ -6,12 +6,6 @@ namespace UnityEngine.SceneManagement
 {
 	public struct Scene
 	{
-		public Scene(string name)
-		{
-			this.name = name;
-		}
-
-		public string name { get; private set; }
 	}
 
 	public static class SceneManager

@@ -60,11 +60,6 @@ namespace UnityEngine
 			t = Mathf.Clamp01(t);
 			return a + (b - a) * t;
 		}
-
-		public override string ToString()
-		{
-			return string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z);
-		}
 	}
 
 	public struct Rect
@@ -178,11 +173,6 @@ namespace UnityEngine
 		public static int Range(int min, int max)
 		{
 			return max <= min ? min : Generator.Next(min, max);
-		}
-
-		public static float Range(float min, float max)
-		{
-			return min + (float)Generator.NextDouble() * (max - min);
 		}
 	}
 

@@ -16,7 +16,6 @@ namespace UnityEngine.UI
 
 		public Color color
 		{
-			get { return _color; }
 			set { _color = value; }
 		}
 	}
@@ -35,7 +34,6 @@ namespace UnityEngine.UI
 
 		public Color color
 		{
-			get { return _color; }
 			set { _color = value; }
 		}
 
@@ -68,7 +66,6 @@ namespace UnityEngine.UI
 		public ButtonClickedEvent onClick
 		{
 			get { return _onClick; }
-			set { _onClick = value; }
 		}
 
 		public class ButtonClickedEvent : UnityEvent
