@@ -290,6 +290,21 @@ namespace FindCommon.Tests
 		public void BackClosesTheTopDialogThenLeavesTheGameThenQuits()
 		{
 			Start("GameScreenTheme");
+			Fill(2);
+			Tap("SkipButton");
+			EngineHost.PressBack();
+			EngineHost.RunFor(0.5f);
+			Assert.DoesNotContain(Text("Dialog_watch_video_skip_title"), Screen);
+			Assert.NotNull(Get<WrongResultDialog>());
+			EngineHost.PressBack();
+			EngineHost.RunFor(0.5f);
+			Assert.Null(Get<WrongResultDialog>());
+			Fill();
+			Assert.NotNull(Get<RightResultDialog>());
+			EngineHost.PressBack();
+			EngineHost.RunFor(0.5f);
+			Assert.Equal(Answer(QuestionsContainer.GetQuestions()[1]), SlotLetters());
+
 			Tap("MenuButton");
 			Assert.Equal("MainMenu", EngineHost.ActiveScene);
 			Tap("PlayButton");

@@ -144,7 +144,7 @@ namespace Branovia.FindCommon.Scenes.GameScene {
 
         #region game logic
 
-        public void Next() {
+        public virtual void Next() {
             if (!_game.IsCompleted()) {
                 SetupQuestion(_game.GetCurrentQuestion());
             } else {

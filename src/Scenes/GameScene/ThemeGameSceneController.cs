@@ -14,7 +14,9 @@ namespace Branovia.FindCommon.Scenes.GameScene {
         [SerializeField] private Button _shareButton;
         [SerializeField] private CounterText _moneyCounter;
 
+        private DialogContainer _dialogContainer;
         private bool _answerJudged;
+        private bool _movedOn;
 
         protected override void Start() {
             base.Start();
@@ -23,10 +25,25 @@ namespace Branovia.FindCommon.Scenes.GameScene {
             });
             Messenger.AddListener("DataUpdated", OnDataUpdated);
             _moneyCounter.SetRealValue(MoneyHelper.GetMoney(), false);
+            _dialogContainer = FindObjectOfType<DialogContainer>();
+            _dialogContainer.AddActiveDialogsCountChangeHandler(OnActiveDialogsCountChanged);
         }
 
         private void OnDestroy() {
             Messenger.RemoveListener("DataUpdated", OnDataUpdated);
+            _dialogContainer.RemoveActiveDialogsCountChangeHandler(OnActiveDialogsCountChanged);
+        }
+
+        public override void Next() {
+            _movedOn = true;
+            base.Next();
+        }
+
+        private void OnActiveDialogsCountChanged(int count) {
+            // a result dialog closed by the back key goes on as its Next / Try again would
+            if (count == 0 && _answerJudged && !_movedOn) {
+                Next();
+            }
         }
 
         private void OnDataUpdated() {
@@ -35,6 +52,7 @@ namespace Branovia.FindCommon.Scenes.GameScene {
 
         protected override void OnQuestionChanged(bool newQuestion) {
             _answerJudged = false;
+            _movedOn = false;
             if (newQuestion) {
                 _hintController.ResetUsages();
                 _game.OnCurrentQuestionStarted();
