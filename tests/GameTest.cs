@@ -1,7 +1,9 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Branovia.FindCommon.Helpers;
 using Branovia.FindCommon.Helpers.Data;
 using Branovia.FindCommon.Model.Immutable;
@@ -25,23 +27,37 @@ namespace FindCommon.Tests
 		protected GameTest()
 		{
 			Console.SetOut(_output);
-			EngineHost.Reset(DataPath);
+			Restart();
 			Scenes.Register();
-			PrefHashedValContainer.Reset();
 		}
 
 		public void Dispose()
 		{
-			if (LocaleHelper.GetCurrentLocale() != "en")
-			{
-				LocaleHelper.SwitchToNextLocale();
-			}
-
 			EngineHost.Reset(DataPath);
 			Console.SetOut(_console);
 			if (Directory.Exists(DataPath))
 			{
 				Directory.Delete(DataPath, true);
+			}
+		}
+
+		/// <summary>What a restart of the program clears: the engine and the game's static caches.</summary>
+		protected void Restart()
+		{
+			EngineHost.Reset(DataPath);
+			foreach (Type type in new[] { typeof(PrefHashedValContainer), typeof(TextHelper), typeof(QuestionsContainer) })
+			{
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
+				{
+					if (field.IsInitOnly)
+					{
+						(field.GetValue(null) as IDictionary)?.Clear();
+					}
+					else
+					{
+						field.SetValue(null, null);
+					}
+				}
 			}
 		}
 

@@ -38,6 +38,11 @@ namespace FindCommon.Tests
 			Assert.Equal("GameScreenTheme", EngineHost.ActiveScene);
 			Assert.Same(container, Object.FindObjectOfType<StaticContainer>());
 			Assert.Single(EngineHost.Roots(), r => r.GetComponent<StaticContainer>() != null);
+
+			LocaleHelper.SwitchToNextLocale();
+			Restart();
+			Start("MainMenu");
+			Assert.Contains("PlayButton: Играть", Screen);
 		}
 
 		[Fact]
@@ -54,22 +59,30 @@ namespace FindCommon.Tests
 		}
 
 		[Fact]
-		public void QuestionScreenHasARowPerWordAHiddenSpaceSlotAndTwentyLetters()
+		public void QuestionScreenPlacesTheImageByTypeHasARowPerWordAHiddenSpaceSlotTwentyLettersAndFirstCoins()
 		{
+			Start("GameScreenTheme", IndexOf(QuestionType.Logic));
+			Assert.Contains("Coins: 0", Screen);
+			Assert.Equal(1.86f, Find("QuestionImage").transform.position.y, 3);
+			Assert.Equal(0.92f, Find("QuestionImage").transform.localScale.x, 3);
+
 			Start("GameScreenTheme", IndexOf(QuestionType.Face));
-			Assert.Equal(200, Money);
 			Assert.Contains("Coins: 200", Screen);
 			Assert.Equal(2, Slots().Select(s => s.transform.position.y).Distinct().Count());
 			Assert.Equal(20, Letters().Count);
 			Assert.Equal(2, Letters().Select(l => l.transform.position.y).Distinct().Count());
+			Assert.Equal(1.96f, Find("QuestionImage").transform.position.y, 3);
+			Assert.Equal(1.006f, Find("QuestionImage").transform.localScale.x, 3);
 			Assert.NotNull(Find("QuestionImage").GetComponent<SpriteRenderer>().sprite);
+
+			Start("GameScreenTheme", IndexOf(QuestionType.Face));
+			Assert.Equal(200, Money);
 
 			int spaced = QuestionsContainer.GetQuestions().ToList().FindIndex(q => Text(q.Words).Contains(" "));
 			Start("GameScreenTheme", spaced);
 			AnswerLetter space = Slots().Single(s => s.ReqLetter == ' ');
 			Assert.False(space.gameObject.activeSelf);
 			Assert.Equal(' ', space.Letter);
-			Assert.Equal(200, Money);
 		}
 
 		[Fact]
@@ -328,11 +341,13 @@ namespace FindCommon.Tests
 			Start("MainMenu");
 			DialogContainer dialogs = Get<DialogContainer>();
 			int count = -1;
+			bool no = false;
 			dialogs.AddActiveDialogsCountChangeHandler(c => count = c);
-			dialogs.OpenTwoButtonsDialog("Dialog_reset_progress_title", "Dialog_reset_progress_body", null);
+			dialogs.OpenTwoButtonsDialog("Dialog_reset_progress_title", "Dialog_reset_progress_body", null, () => no = true);
 			Assert.Equal(1, count);
 			Tap("NoButton");
 			Assert.Equal(0, count);
+			Assert.True(no);
 
 			dialogs.ShowToast("Toast_save_error");
 			dialogs.ShowToast("Toast_load_error");

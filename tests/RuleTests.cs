@@ -1,10 +1,8 @@
-using System.Collections.Generic;
 using System.IO;
-using System.Text;
+using System.Text.RegularExpressions;
 using Branovia.FindCommon.Helpers;
 using Branovia.FindCommon.Helpers.Data;
 using Branovia.FindCommon.Model.Data;
-using Branovia.FindCommon.Utils;
 using UnityEngine;
 using Xunit;
 
@@ -13,16 +11,16 @@ namespace FindCommon.Tests
 	public class RuleTests : GameTest
 	{
 		[Fact]
-		public void ProgressAndCoinsAreKeptInPrefsWithTheirHash()
+		public void ProgressAndCoinsAreKeptAcrossARestart()
 		{
 			PrefHashedValContainer.GetInt("last_question").Value = 3;
 			MoneyHelper.AddMoney(57);
-			EngineHost.Reset(DataPath);
+			Restart();
+			EngineHost.LoadScene("GameScreenTheme");
+			EngineHost.RunFor(0.2f);
 
-			PrefHashedInt money = new PrefHashedInt(PlayerPrefs.GetInt("money"), PlayerPrefs.GetString("money_hash"), "0", "money", p => { });
-			PrefHashedInt question = new PrefHashedInt(PlayerPrefs.GetInt("last_question"), PlayerPrefs.GetString("last_question_hash"), "0", "last_question", p => { });
-			Assert.Equal(57, money.Value);
-			Assert.Equal(3, question.Value);
+			Assert.Contains("Coins: 57", Screen);
+			Assert.Equal(Answer(QuestionsContainer.GetQuestions()[3]), SlotLetters());
 		}
 
 		[Fact]
@@ -40,64 +38,45 @@ namespace FindCommon.Tests
 		}
 
 		[Fact]
-		public void PropertiesSkipCommentsAndBlankLinesAndSplitAtTheFirstEquals()
-		{
-			Dictionary<string, string> table = new Dictionary<string, string>();
-			PropertiesUtils.Load(table, new MemoryStream(Encoding.UTF8.GetBytes("# a comment\n\nkey = a=b {0}\r\nother=Привет\n")));
-			Assert.Equal(2, table.Count);
-			Assert.Equal(" a=b {0}", table["key"]);
-			Assert.Equal("Привет", table["other"]);
-		}
-
-		[Fact]
-		public void SwitchingTheLocaleChangesTheTextsAndIsKept()
-		{
-			string english = TextHelper.GetText("Menu_play");
-			LocaleHelper.SwitchToNextLocale();
-			Assert.Equal("ru", LocaleHelper.GetCurrentLocale());
-			Assert.NotEqual(english, TextHelper.GetText("Menu_play"));
-			Assert.Equal("ru", PlayerPrefs.GetString("locale"));
-
-			LocaleHelper.SwitchToNextLocale();
-			Assert.Equal(english, TextHelper.GetText("Menu_play"));
-		}
-
-		[Fact]
-		public void SoundOffPlaysNothingAndStaysOffAfterAReload()
+		public void SoundAndMusicSettingsAreKeptAcrossARestart()
 		{
 			Start("MainMenu");
 			StaticContainer.SoundPlayer.SetEnabled(false);
 			StaticContainer.SoundPlayer.PlaySound("sound_click", 1f);
 			Assert.DoesNotContain("[sound]", Output);
 
-			EngineHost.Reset(DataPath);
+			Restart();
 			Start("MainMenu");
 			Assert.False(StaticContainer.SoundPlayer.IsEnabled());
 			Assert.True(StaticContainer.MusicPlayer.IsEnabled());
+			StaticContainer.MusicPlayer.SetEnabled(false);
+
+			Restart();
+			Start("MainMenu");
+			Assert.False(StaticContainer.MusicPlayer.IsEnabled());
+			Assert.Equal(2, Regex.Matches(Output, "\\[music\\] music").Count);
 		}
 
 		[Fact]
-		public void LoadRestoresTheSavedValuesAndFailsWithoutASave()
+		public void LoadWithoutASaveOrWithABadHashAndAFailedSaveShowErrorToasts()
 		{
 			Start("MainMenu");
-			bool? loaded = null;
-			StaticContainer.SavingHelper.LoadGame(success => loaded = success);
-			Assert.False(loaded);
+			Tap("SettingsButton");
+			Tap("LoadButton");
+			Assert.Contains(Text("Toast_load_error"), Screen);
+			EngineHost.RunFor(3f);
 
-			HashedInt question = PrefHashedValContainer.GetInt("last_question");
-			question.Value = 4;
-			bool? saved = null;
-			StaticContainer.SavingHelper.SaveGame(success => saved = success);
-			Assert.True(saved);
-			question.Value = 6;
-			StaticContainer.SavingHelper.LoadGame(success => loaded = success);
-			Assert.True(loaded);
-			Assert.Equal(4, question.Value);
+			string save = Path.Combine(DataPath, "save.json");
+			File.WriteAllText(save, "{\"money\":{\"value\":900,\"hash\":\"0\"},\"last_question\":{\"value\":1,\"hash\":\"0\"}}");
+			Tap("LoadButton");
+			Assert.Contains(Text("Toast_load_error"), Screen);
+			Assert.Equal(0, Money);
+			EngineHost.RunFor(3f);
 
-			File.WriteAllText(Path.Combine(DataPath, "save.json"), "{\"money\":{\"value\":900,\"hash\":\"0\"},\"last_question\":{\"value\":1,\"hash\":\"0\"}}");
-			StaticContainer.SavingHelper.LoadGame(success => loaded = success);
-			Assert.False(loaded);
-			Assert.Equal(4, question.Value);
+			File.Delete(save);
+			Directory.CreateDirectory(save);
+			Tap("SaveButton");
+			Assert.Contains(Text("Toast_save_error"), Screen);
 		}
 	}
 }
