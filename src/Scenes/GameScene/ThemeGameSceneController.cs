@@ -77,16 +77,15 @@ namespace Branovia.FindCommon.Scenes.GameScene {
                 Messenger.Broadcast("DataUpdated");
             }
 
-            DialogContainer dialogContainer = FindObjectOfType<DialogContainer>();
             switch (result.Type) {
                 case QuestionResultType.Right:
-                    dialogContainer.OpenRightAnswerDialog(_game, prevMoney, MoneyHelper.GetMoney(), paidLetters);
+                    _dialogContainer.OpenRightAnswerDialog(_game, prevMoney, MoneyHelper.GetMoney(), paidLetters);
                     break;
                 case QuestionResultType.Norm:
-                    dialogContainer.OpenNormAnswerDialog(_game, prevMoney, MoneyHelper.GetMoney(), paidLetters);
+                    _dialogContainer.OpenNormAnswerDialog(_game, prevMoney, MoneyHelper.GetMoney(), paidLetters);
                     break;
                 default:
-                    dialogContainer.OpenWrongAnswerDialog(_game, prevMoney, prevMoney, paidLetters);
+                    _dialogContainer.OpenWrongAnswerDialog(_game, prevMoney, prevMoney, paidLetters);
                     break;
             }
         }
