@@ -63,14 +63,13 @@ namespace UnityEngine
 				_building = false;
 			}
 
-			Scene previous = new Scene();
 			ActiveScene = name;
 			foreach (GameObject gameObject in LiveObjects().ToList())
 			{
 				AwakeActive(gameObject);
 			}
 
-			SceneManager.RaiseActiveSceneChanged(previous, new Scene());
+			SceneManager.RaiseActiveSceneChanged();
 		}
 
 		internal static void RequestLoad(string name)
@@ -86,7 +85,7 @@ namespace UnityEngine
 
 			foreach (MonoBehaviour behaviour in Behaviours().Where(b => b._awoken && !b._started).ToList())
 			{
-				if (Runs(behaviour) && !behaviour._started)
+				if (Runs(behaviour))
 				{
 					behaviour._started = true;
 					Call(behaviour, "Start");

@@ -17,11 +17,11 @@ namespace UnityEngine.SceneManagement
 			EngineHost.RequestLoad(sceneName);
 		}
 
-		internal static void RaiseActiveSceneChanged(Scene previous, Scene next)
+		internal static void RaiseActiveSceneChanged()
 		{
 			if (activeSceneChanged != null)
 			{
-				activeSceneChanged(previous, next);
+				activeSceneChanged(new Scene(), new Scene());
 			}
 		}
 
