@@ -100,6 +100,12 @@ namespace FindCommon.Tests
 			Assert.True(Free(letter));
 			Assert.Contains("[sound] sound_clean", Output);
 
+			bool placed = false;
+			Moving moving = letter.GetComponentInChildren<Moving>();
+			moving.MoveTo(1f, 2f, 0f, () => placed = moving.transform.position.x == 1f && moving.transform.position.y == 2f);
+			EngineHost.RunFor(0.1f);
+			Assert.True(placed);
+
 			Get<HintController>().TryUseHint(HintType.FirstAndLast);
 			EngineHost.RunFor(0.5f);
 			Tap(Slots()[0].gameObject);
@@ -111,6 +117,7 @@ namespace FindCommon.Tests
 		{
 			Start("GameScreenTheme");
 			int letters = Slots().Count(s => s.gameObject.activeSelf);
+			Texture2D firstImage = Find("QuestionImage").GetComponent<SpriteRenderer>().sprite.texture;
 			Fill();
 
 			Assert.NotNull(Get<RightResultDialog>());
@@ -123,6 +130,7 @@ namespace FindCommon.Tests
 			Assert.Null(Get<RightResultDialog>());
 			Assert.Equal(1, PrefHashedValContainer.GetInt("last_question").Value);
 			Assert.Equal(Answer(CurrentQuestion()), SlotLetters());
+			Assert.True(firstImage == null, "the first question's texture is still alive");
 		}
 
 		[Fact]

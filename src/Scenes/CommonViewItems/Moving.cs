@@ -29,10 +29,11 @@ namespace Branovia.FindCommon.Scenes.CommonViewItems
             if (_inProgress)
             {
                 // The handler runs on the frame after the last step, not on the one that reaches
-                // the end.
+                // the end; a duration of zero or less places the object at once.
                 if (_passedTime >= _duration)
                 {
                     _inProgress = false;
+                    _rectTransform.position = _destination;
 
                     if (_completeHandler != null)
                     {

@@ -29,10 +29,11 @@ namespace Branovia.FindCommon.Scenes.CommonViewItems
             if (_inProgress)
             {
                 // The handler fires on the frame after the last step, and a duration of zero or
-                // less finishes without scaling.
+                // less scales at once.
                 if (_passedTime >= _duration)
                 {
                     _inProgress = false;
+                    _rectTransform.localScale = _destination;
 
                     if (_completeHandler != null)
                     {
@@ -61,7 +62,7 @@ namespace Branovia.FindCommon.Scenes.CommonViewItems
 
         public void ScaleTo(float x, float y, float duration, CompleteHandler completeHandler = null)
         {
-            ScaleTo(new Vector3(x, y, GetComponent<RectTransform>().position.z), duration, completeHandler);
+            ScaleTo(new Vector3(x, y, GetComponent<RectTransform>().localScale.z), duration, completeHandler);
         }
     }
 }

@@ -19,6 +19,7 @@ namespace Branovia.FindCommon.Scenes.GameScene {
         public void Setup(Question question)
         {
             if(_questionSprite != null) {
+                Destroy(_questionSprite.texture);
                 Destroy(_questionSprite);
             }
 
@@ -61,6 +62,9 @@ namespace Branovia.FindCommon.Scenes.GameScene {
 
         public void OnDestroy()
         {
+            if (_questionSprite != null) {
+                Destroy(_questionSprite.texture);
+            }
             Destroy(_questionSprite);
         }
     }
