@@ -51,7 +51,7 @@ namespace Branovia.FindCommon.Dialogs.Settings
             Debug.Log("[SettingsController] SaveGame: " + PrefHashedValContainer.ToJsonString());
             StaticContainer.SavingHelper.SaveGame(success =>
             {
-                if (gameObject == null || GetComponentInParent<CommonScene>() == null)
+                if (this == null || GetComponentInParent<CommonScene>() == null)
                 {
                     return;
                 }
@@ -72,7 +72,7 @@ namespace Branovia.FindCommon.Dialogs.Settings
             Debug.Log("[SettingsController] LoadGame: ");
             StaticContainer.SavingHelper.LoadGame(success =>
             {
-                if (gameObject == null || GetComponentInParent<CommonScene>() == null)
+                if (this == null || GetComponentInParent<CommonScene>() == null)
                 {
                     return;
                 }

@@ -78,8 +78,11 @@ namespace Branovia.FindCommon.Model.Data
 		{
 			UTF8Encoding encoding = new UTF8Encoding();
 			byte[] keyBytes = encoding.GetBytes(stringForHash);
-			MD5CryptoServiceProvider cryptoServiceProvider = new MD5CryptoServiceProvider();
-			byte[] hash = cryptoServiceProvider.ComputeHash(keyBytes);
+			byte[] hash;
+			using (MD5CryptoServiceProvider cryptoServiceProvider = new MD5CryptoServiceProvider())
+			{
+				hash = cryptoServiceProvider.ComputeHash(keyBytes);
+			}
 			string result = hash.Aggregate(string.Empty, (current, t) => current + Convert.ToString(t, 16).PadLeft(2, '0'));
 			return result.PadLeft(32, '0');
 		}

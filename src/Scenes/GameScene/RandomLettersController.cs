@@ -72,7 +72,7 @@ namespace Branovia.FindCommon.Scenes.GameScene {
                 chars.AddRange(word.Replace(" ", string.Empty).ToCharArray());
 
             while (chars.Count < RandomLettersCount)
-                chars.Add(alphabet[UnityEngine.Random.Range(0, alphabet.Length - 1)]);
+                chars.Add(alphabet[UnityEngine.Random.Range(0, alphabet.Length)]);
 
             while (true) {
                 chars.Shuffle();
