@@ -72,9 +72,9 @@ namespace Branovia.FindCommon.Dialogs
         private void UpdateSkipState()
         {
             long time = PrefsHelper.GetTime(SkipTimePref).Ticks;
-            bool skipBlock = SkipBlockDurationTicks <= System.DateTime.UtcNow.Ticks - time;
-            Debug.Log("[LRSC] UpdateSkipButtonState : " + skipBlock);
-            if (skipBlock)
+            bool skipUnblocked = SkipBlockDurationTicks <= System.DateTime.UtcNow.Ticks - time;
+            Debug.Log("[LRSC] UpdateSkipButtonState : " + skipUnblocked);
+            if (skipUnblocked)
             {
                 _skipButton.interactable = !_skipUsed;
                 _skipButton.interactable = !_skipUsed;

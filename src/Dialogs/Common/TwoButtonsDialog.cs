@@ -15,7 +15,7 @@ namespace Branovia.FindCommon.Dialogs.Common
         [SerializeField]
         private LocalizedText _txtMessage;
 
-        private PositiveHandler _positioveHandler;
+        private PositiveHandler _positiveHandler;
         private NegativeHandler _negativeHandler;
 
         public TwoButtonsDialog SetTitle(string textKey)
@@ -44,7 +44,7 @@ namespace Branovia.FindCommon.Dialogs.Common
 
         public TwoButtonsDialog SetPositiveHandler(PositiveHandler positiveHandler)
         {
-            _positioveHandler = positiveHandler;
+            _positiveHandler = positiveHandler;
             return this;
         }
 
@@ -57,9 +57,9 @@ namespace Branovia.FindCommon.Dialogs.Common
         public void OnPositiveClicked()
         {
             Hide();
-            if (_positioveHandler != null)
+            if (_positiveHandler != null)
             {
-                _positioveHandler.Invoke();
+                _positiveHandler.Invoke();
             }
         }
 

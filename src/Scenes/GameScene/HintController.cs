@@ -68,7 +68,7 @@ namespace Branovia.FindCommon.Scenes.GameScene {
 
         public void UpdateHintsState() {
             _randomLetterItem.interactable = RandomLetterHintCanBeApplied();
-            _firstAndLastItem.interactable = FirstAndLastHintHintCanBeApplied();
+            _firstAndLastItem.interactable = FirstAndLastHintCanBeApplied();
             _removeRedundantItem.interactable = RemoveRedundantHintCanBeApplied();
         }
 
@@ -85,7 +85,7 @@ namespace Branovia.FindCommon.Scenes.GameScene {
                         }
                         break;
                     case HintType.FirstAndLast:
-                        if (FirstAndLastHintHintCanBeApplied()) {
+                        if (FirstAndLastHintCanBeApplied()) {
                             ApplyFirstAndLastLetterHint();
                             success = true;
                         }
@@ -170,7 +170,7 @@ namespace Branovia.FindCommon.Scenes.GameScene {
             _firstAndLastUsages++;
         }
 
-        private bool FirstAndLastHintHintCanBeApplied() {
+        private bool FirstAndLastHintCanBeApplied() {
             List<AnswerLetter> unblockedAnswerLetters = GetUnblockedAnswerLetters();
             return _firstAndLastUsages < MaxFirstAndLastUsages && unblockedAnswerLetters.Count > 0;
         }

@@ -77,8 +77,8 @@ namespace Branovia.FindCommon.Scenes.GameScene {
             while (true) {
                 chars.Shuffle();
                 string charsString = new string(chars.ToArray());
-                bool containsWord = _localizedWords.All(word => !charsString.Contains(word));
-                if (containsWord)
+                bool containsNoWord = _localizedWords.All(word => !charsString.Contains(word));
+                if (containsNoWord)
                     break;
             }
 
