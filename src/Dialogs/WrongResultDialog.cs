@@ -25,7 +25,7 @@ namespace Branovia.FindCommon.Dialogs
         private CountdownTimer _skipTimer;
 
         private const string SkipTimePref = "question_skip_time";
-        private const long SkipBlockDurationTicks = 36000000000L;
+        private const long SkipBlockDurationTicks = System.TimeSpan.TicksPerHour;
         private bool _skipUsed;
 
         protected override void Start()
@@ -42,7 +42,7 @@ namespace Branovia.FindCommon.Dialogs
         public override void Setup(IGame game, int prevMoney, int updatedMoney, List<AnswerLetter> letters)
         {
             base.Setup(game, prevMoney, updatedMoney, letters);
-            _questionNumber.text = (game.GetQuestionNumber()).ToString();
+            _questionNumber.text = game.GetQuestionNumber().ToString();
         }
 
         private void Restart()
@@ -77,7 +77,6 @@ namespace Branovia.FindCommon.Dialogs
             if (skipUnblocked)
             {
                 _skipButton.interactable = !_skipUsed;
-                _skipButton.interactable = !_skipUsed;
                 _skipTimer.GetComponent<Text>().text = string.Empty;
             }
             else
@@ -95,8 +94,7 @@ namespace Branovia.FindCommon.Dialogs
             Debug.Log("[LooseResultSceneController] onRewardedVideoFinished");
             _game.OnCurrentQuestionCompleted();
 
-            System.DateTime currentTime = System.DateTime.UtcNow;
-            PrefsHelper.SetTime(SkipTimePref, currentTime);
+            PrefsHelper.SetTime(SkipTimePref, System.DateTime.UtcNow);
             _skipUsed = true;
             UpdateSkipState();
         }

@@ -55,7 +55,7 @@ namespace Branovia.FindCommon.Model.Data
 		{
 			return string.IsNullOrEmpty(_defVal)
 				? string.IsNullOrEmpty(_value)
-				: _value.ToString().Equals(_defVal);
+				: _value.Equals(_defVal);
 		}
 
 		protected void Check()

@@ -47,11 +47,11 @@ namespace Branovia.FindCommon.Scenes.CommonViewItems
 					{
 						if (_skipTimeDeltaTicks > TimeSpan.TicksPerHour)
 						{
-							_text.GetComponent<Text>().text = string.Format(TimeFormatHours, _skipTimeDeltaTicks / TimeSpan.TicksPerHour, (_skipTimeDeltaTicks % TimeSpan.TicksPerHour) / TimeSpan.TicksPerMinute, (_skipTimeDeltaTicks % TimeSpan.TicksPerMinute) / TimeSpan.TicksPerSecond);
+							_text.text = string.Format(TimeFormatHours, _skipTimeDeltaTicks / TimeSpan.TicksPerHour, (_skipTimeDeltaTicks % TimeSpan.TicksPerHour) / TimeSpan.TicksPerMinute, (_skipTimeDeltaTicks % TimeSpan.TicksPerMinute) / TimeSpan.TicksPerSecond);
 						}
 						else
 						{
-							_text.GetComponent<Text>().text = string.Format(TimeFormatMinutes, _skipTimeDeltaTicks / TimeSpan.TicksPerMinute, (_skipTimeDeltaTicks % TimeSpan.TicksPerMinute) / TimeSpan.TicksPerSecond);
+							_text.text = string.Format(TimeFormatMinutes, _skipTimeDeltaTicks / TimeSpan.TicksPerMinute, (_skipTimeDeltaTicks % TimeSpan.TicksPerMinute) / TimeSpan.TicksPerSecond);
 						}
 
 						_prevSkipTimeTicksUpdate = _skipTimeDeltaTicks;

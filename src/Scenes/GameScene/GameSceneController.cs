@@ -98,8 +98,7 @@ namespace Branovia.FindCommon.Scenes.GameScene {
         public Dictionary<AnswerLetter, RandomLetter> BoundedLetters => new Dictionary<AnswerLetter, RandomLetter>(_boundedLetters);
 
         protected AnswerLetter GetNextAnswerLetter() {
-            AnswerLetter answerLetter = _answerLettersController.Letters.FirstOrDefault(letter => !_boundedLetters.ContainsKey(letter) && letter.gameObject.activeSelf);
-            return answerLetter;
+            return _answerLettersController.Letters.FirstOrDefault(letter => !_boundedLetters.ContainsKey(letter) && letter.gameObject.activeSelf);
         }
 
         private void OnAnswerLetterClicked(GameObject gameObject) {
