@@ -55,7 +55,7 @@ namespace Branovia.FindCommon.Dialogs
             SceneManager.activeSceneChanged -= OnSceneChanged;
         }
 
-        private void OnSceneChanged(Scene arg0, Scene arg1)
+        private void OnSceneChanged(Scene replacedScene, Scene nextScene)
         {
             _containerTransform = FindObjectOfType<Canvas>().GetComponent<RectTransform>();
         }
